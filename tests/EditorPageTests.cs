@@ -35,7 +35,7 @@ namespace Tests
         [InlineData(Page003)]
         public void UndoRedoAndClearWorkOnTheEditor(string page)
         {
-            var run = Run(page, Undo, Redo, Draw(100, 100), Draw(100, 150), Undo, "print", Redo, "print",
+            var run = Run(page, Undo, Redo, Draw(100, 100), Draw(100, 150), Undo, "print", Redo, Redo, "print",
                 Undo, Draw(100, 200), Redo, "print", Undo, Clear, Redo);
 
             Assert.Equal(new[] { A }, Strokes(run.Trees[1], "cvEditor"));

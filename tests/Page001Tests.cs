@@ -27,7 +27,7 @@ namespace Tests
         [Fact]
         public void UndoTakesTheLastStrokeAwayAndRedoBringsItBackUntilANewStroke()
         {
-            var run = Run(Page001, Undo, Redo, Draw(100, 100), Draw(100, 200), Undo, "print", Redo, "print",
+            var run = Run(Page001, Undo, Redo, Draw(100, 100), Draw(100, 200), Undo, "print", Redo, Redo, "print",
                 Undo, Draw(100, 300), Redo);
 
             Assert.Equal(new[] { A }, Strokes(run.Trees[1], "ink"));

@@ -1,6 +1,7 @@
 // Stand-in for the Silverlight 1.1 runtime, namespaces System.Windows.Media, .Media.Animation and .Shapes:
 // the members the pages call. Nothing is drawn. Not the real plug-in.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Media;
 
@@ -68,7 +69,7 @@ namespace System.Windows.Media.Animation
             }
         }
 
-        internal override System.Collections.Generic.IEnumerable<DependencyObject> Items => Children;
+        internal override IEnumerable<DependencyObject> Items => Children;
     }
 }
 
