@@ -25,7 +25,7 @@ namespace Browser
         private static string _folder;
         private static TextWriter _output;
         // The element under the pointer and its parents.
-        private static List<UIElement> _over = new List<UIElement>();
+        private static List<UIElement> _over;
 
         public static void Run(string xamlPath, TextReader input, TextWriter output)
         {
