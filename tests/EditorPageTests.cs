@@ -5,7 +5,7 @@ using static Tests.Pages;
 
 namespace Tests
 {
-    // Pages 002 and 003 share their view's layout: the editor's ink at page (20, 50), the saved drawings' list at (20, 300).
+    // The Palette and UserControl pages share their view's layout: the editor's ink at page (20, 50), the saved drawings' list at (20, 300).
     public class EditorPageTests
     {
         private const string Undo = "down 50 270\nup 50 270";
@@ -18,8 +18,8 @@ namespace Tests
         private const string C = "stroke #FFFFFFFF outline #FF000000 size 2x2 points 90,150 100,150";
 
         [Theory]
-        [InlineData(Page002)]
-        [InlineData(Page003)]
+        [InlineData(PalettePage)]
+        [InlineData(UserControlPage)]
         public void DrawingMakesAWhiteStrokeThroughItsPointsUntilThePointerLeavesTheEditor(string page)
         {
             var run = Run(page, "down 100 100", "move 110 100", "move 120 105", "up 120 105",
@@ -31,8 +31,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(Page002)]
-        [InlineData(Page003)]
+        [InlineData(PalettePage)]
+        [InlineData(UserControlPage)]
         public void UndoRedoAndClearWorkOnTheEditor(string page)
         {
             var run = Run(page, Undo, Redo, Draw(100, 100), Draw(100, 150), Undo, "print", Redo, Redo, "print",
@@ -45,8 +45,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(Page002)]
-        [InlineData(Page003)]
+        [InlineData(PalettePage)]
+        [InlineData(UserControlPage)]
         public void ChangeBackgroundPicksOneOfTheFivePictures(string page)
         {
             var run = Run(page, Enumerable.Repeat(ChangeBackground + "\nprint", 20).ToArray());
@@ -57,8 +57,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(Page002)]
-        [InlineData(Page003)]
+        [InlineData(PalettePage)]
+        [InlineData(UserControlPage)]
         public void SaveMovesTheDrawingToTheListNewestFirstThreeARowAndTakesNoMoreInk(string page)
         {
             var run = Run(page, Draw(100, 100), Save, "print", Draw(100, 400), Save, Save, Save);
@@ -75,8 +75,8 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(Page002)]
-        [InlineData(Page003)]
+        [InlineData(PalettePage)]
+        [InlineData(UserControlPage)]
         public void ResizeGivesThePageTheNewSize(string page)
         {
             var run = Run(page, "resize 1000 800");
@@ -84,12 +84,12 @@ namespace Tests
             Assert.StartsWith("Page at 0,0 size 1000x800", run.Trees.Last());
         }
 
-        // Page 002's palette: the current-colour button at (405, 50), the first colour dot at (455, 60).
+        // The Palette page's palette: the current-colour button at (405, 50), the first colour dot at (455, 60).
         [Fact]
         public void ThePaletteTogglesItsDotsAndADotSetsTheColourOfTheNextStrokes()
         {
             string button = Click(420, 65), firstDot = Click(465, 70);
-            var run = Run(Page002, button, "print", button, "print", firstDot, "print", button, firstDot, "print",
+            var run = Run(PalettePage, button, "print", button, "print", firstDot, "print", button, firstDot, "print",
                 Draw(100, 100), "print", Save, Draw(100, 100));
 
             Assert.Equal("Canvas _cvColorSet at 40,0 size 465x40", Part(run.Trees[1], "_cvColorSet")[0].Trim());

@@ -13,9 +13,9 @@ namespace Tests
     // Starts a page as its start command does and plays input lines through the host.
     internal static class Pages
     {
-        internal const string Page001 = "001_part/src/Page.xaml";
-        internal const string Page002 = "002_part/src/Page.xaml";
-        internal const string Page003 = "003_InkPresentationSampleUserControl/src/CS/InkPresentationSample_UserControl/Page.xaml";
+        internal const string InkPresenterPage = "InkPresenterSample/Page.xaml";
+        internal const string PalettePage = "InkPresentationSample_Palette/Page.xaml";
+        internal const string UserControlPage = "InkPresentationSample_UserControl/Page.xaml";
 
         private static readonly string Root = FindRoot(AppContext.BaseDirectory);
 
