@@ -104,13 +104,13 @@ namespace InkPresentationSample_Palette {
             _strokeCurrent = AllocStroke();
             _ink.Strokes.Add(_strokeCurrent);
 
-            Flush_oUndoBuffer();
+            FlushUndoBuffer();
         }
 
         /// <summary>
         /// Undo/Redo 버퍼 비우기
         /// </summary>
-        private void Flush_oUndoBuffer() {
+        private void FlushUndoBuffer() {
             _oUndoBuffer.Clear();
         }
 
@@ -183,7 +183,7 @@ namespace InkPresentationSample_Palette {
                 _ink.Background = null;
             }
 
-            Flush_oUndoBuffer();
+            FlushUndoBuffer();
         }
         #endregion
 

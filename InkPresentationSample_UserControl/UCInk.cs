@@ -92,10 +92,10 @@ namespace InkPresentationSample_UserControl
             _strokeCurrent = AllocStroke();
             _ink.Strokes.Add(_strokeCurrent);
 
-            Flush_oUndoBuffer();
+            FlushUndoBuffer();
         }
 
-        private void Flush_oUndoBuffer()
+        private void FlushUndoBuffer()
         {
             _oUndoBuffer.Clear();
         }
@@ -149,7 +149,7 @@ namespace InkPresentationSample_UserControl
                 _ink.Background = null;
             }
 
-            Flush_oUndoBuffer();
+            FlushUndoBuffer();
         }
     }
 }
