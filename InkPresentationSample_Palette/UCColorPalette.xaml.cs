@@ -52,7 +52,7 @@ namespace InkPresentationSample_Palette {
         private Size _szColor = new Size(20, 20);
         private double _dSpace = 5;
         private List<Color> _oColorList = new List<Color>();
-        private Color _color = Color.FromArgb(255, 255, 255, 255);
+        private Color _color = Colors.White;
 
         #region Event Handle
         /// <summary>

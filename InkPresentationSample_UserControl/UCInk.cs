@@ -36,7 +36,7 @@ namespace InkPresentationSample_UserControl
         {
             // Load the XAML.
             Stream stream = this.GetType().Assembly.GetManifestResourceStream("InkPresentationSample_UserControl.UCInk.xaml");
-            _cvMyself = this.InitializeFromXaml((new StreamReader(stream)).ReadToEnd()) as Canvas;
+            _cvMyself = this.InitializeFromXaml(new StreamReader(stream).ReadToEnd()) as Canvas;
             _ink = _cvMyself.FindName("ink") as InkPresenter;
 
             // Defalut Setting...
@@ -79,8 +79,8 @@ namespace InkPresentationSample_UserControl
         private Stroke AllocStroke()
         {
             Stroke stroke = new Stroke();
-            stroke.DrawingAttributes.Color = System.Windows.Media.Colors.White;
-            stroke.DrawingAttributes.OutlineColor = System.Windows.Media.Colors.Black;
+            stroke.DrawingAttributes.Color = Colors.White;
+            stroke.DrawingAttributes.OutlineColor = Colors.Black;
             stroke.DrawingAttributes.Width = 2;
             stroke.DrawingAttributes.Height = 2;
 
