@@ -136,7 +136,7 @@ namespace InkPresentationSample_UserControl
             int nCnt = _listInkWork.Count;
             for (int i = 0; i < nCnt; i++)
             {
-                int idx = nCnt - i - 1; // Latest ink _ listInkWork first display
+                int idx = nCnt - i - 1; // Latest ink of _listInkWork first display
 
                 UCInk ink = _listInkWork[idx];
                 cvInkList.Children.Add(ink);
